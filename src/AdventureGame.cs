@@ -51,7 +51,7 @@ public class AdventureGame : MonoBehaviour
 
         // While a death or victory state is shown, key input is ignored until the Die coroutine
         // advances the state.
-        if (!state.isDeathState)
+        if (!state.isDeathState && !state.isVictoryState)
         {
             var nextStates = state.GetNextStates();
             // Only keys 0 to 9 are polled, so a state can offer at most nine choices; key 0 never
