@@ -18,9 +18,10 @@ public static class Scene
     {
         var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         var type = target.GetType();
-        while (type.GetField(field, flags) == null)
+        FieldInfo info;
+        while ((info = type.GetField(field, flags)) == null)
             type = type.BaseType;
-        type.GetField(field, flags).SetValue(target, value);
+        info.SetValue(target, value);
         return target;
     }
 
