@@ -134,9 +134,10 @@ public class AdventureGame : MonoBehaviour
             }
 
             // Exits are resolved after the toggle, so a logical toggle state picks its exit from
-            // the flag it just set.
+            // the flag it just set; that exit may itself be a toggle, death or victory state.
             var nextStates = state.GetNextStates();
             state = nextStates[0];
+            testSpecial();
         }
     }
 
@@ -154,5 +155,6 @@ public class AdventureGame : MonoBehaviour
     {
         var nextStates = state.GetNextStates();
         state = nextStates[0];
+        testSpecial();
     }
 }

@@ -29,8 +29,10 @@ public class State : ScriptableObject
                 bool isMatch = true;
                 var game = GameObject.Find("Game").GetComponent<AdventureGame>();
                 // Each LogicList must match all eight flags exactly; one mismatch rejects that
-                // story.
+                // entry, and the story matches when any entry does.
                 for (int j = 0; j < stories[i].logicTests.Length; j++)
+                {
+                    isMatch = true;
                     if (stories[i].logicTests[j].gotHammer != game.gotHammer)
                         isMatch = false;
                     else if (stories[i].logicTests[j].gotRocks != game.gotRocks)
@@ -47,6 +49,9 @@ public class State : ScriptableObject
                         isMatch = false;
                     else if (stories[i].logicTests[j].rockyClay != game.rockyClay)
                         isMatch = false;
+                    if (isMatch)
+                        break;
+                }
                 if(isMatch)
                     return stories[i].storyText;
             }
@@ -67,6 +72,8 @@ public class State : ScriptableObject
                 bool isMatch = true;
                 var game = GameObject.Find("Game").GetComponent<AdventureGame>();
                 for (int j = 0; j < stories[i].logicTests.Length; j++)
+                {
+                    isMatch = true;
                     if (stories[i].logicTests[j].gotHammer != game.gotHammer)
                         isMatch = false;
                     else if (stories[i].logicTests[j].gotRocks != game.gotRocks)
@@ -83,6 +90,9 @@ public class State : ScriptableObject
                         isMatch = false;
                     else if (stories[i].logicTests[j].rockyClay != game.rockyClay)
                         isMatch = false;
+                    if (isMatch)
+                        break;
+                }
                 if (isMatch)
                     return stories[i].nextStates;
             }

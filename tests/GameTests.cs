@@ -75,11 +75,12 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void LogicalStateTakesTheFirstStoryMatchingAllFlags()
+    public void LogicalStateTakesTheFirstStoryWithAnEntryMatchingAllFlags()
     {
         var hub = new State();
         var rocks = new LogicList { gotRocks = true };
-        var first = Scene.Story("rocks", new[] { Scene.Plain(new State(), "rocks exit", hub) }, rocks);
+        var clay = new LogicList { gotClay = true };
+        var first = Scene.Story("rocks", new[] { Scene.Plain(new State(), "rocks exit", hub) }, clay, rocks);
         var second = Scene.Story("second", new[] { hub }, rocks);
         var any = Scene.Story("any", new[] { hub });
         var matching = Scene.Set(new State(), "isLogical", true);
@@ -130,6 +131,30 @@ public class GameTests : IDisposable
         }
         Assert.InRange(clock.Elapsed.TotalSeconds, 10, 12);
         Assert.StartsWith(StartText, Shown);
+    }
+
+    [Fact]
+    public void TogglesAndDeathsPassOnThroughTogglesAndDeaths()
+    {
+        var hub = new State();
+        var takeClay = Scene.Set(Scene.Plain(new gotClayToggle(), "", hub), "isTrue", true);
+        var death = Scene.Set(Scene.Plain(new State(), "dead", takeClay), "isDeathState", true);
+        var takeRocks = Scene.Set(Scene.Plain(new gotRocksToggle(), "", death), "isTrue", true);
+        var takeHammer = Scene.Set(Scene.Plain(new gotHammerToggle(), "", takeRocks), "isTrue", true);
+        game = Scene.Load(Scene.Plain(hub, "hub", takeHammer));
+        var adventure = game.GetComponent<AdventureGame>();
+        Frame();
+        Frame("1");
+        Assert.Equal("dead", Shown);
+        Assert.True(adventure.gotHammer && adventure.gotRocks);
+        var clock = Stopwatch.StartNew();
+        while (Shown == "dead" && clock.Elapsed.TotalSeconds < 12)
+        {
+            Thread.Sleep(16);
+            Frame();
+        }
+        Assert.Equal("hub", Shown);
+        Assert.True(adventure.gotClay);
     }
 
     [Fact]
