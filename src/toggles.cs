@@ -169,8 +169,8 @@ public class gotRocksToggle : State
 /// <summary>
 /// Sets hasSling to isTrue when entered.
 /// </summary>
-[CreateAssetMenuAttribute( menuName = "Toggle hasSling")]
-    public class hasSlingToggle : State
+[CreateAssetMenu(menuName = "Toggle hasSling")]
+public class hasSlingToggle : State
 {
     [SerializeField] bool isTrue;
 
