@@ -61,7 +61,7 @@ public class AdventureGame : MonoBehaviour
                 
                 // Checks both the top-row digit and the keypad digit, so either picks the same
                 // option.
-                if (Input.GetKeyDown((i).ToString()) || Input.GetKeyDown("[" + i + "]"))
+                if (Input.GetKeyDown(i.ToString()) || Input.GetKeyDown("[" + i + "]"))
                 {
                     // Keys beyond the number of exits are ignored, e.g. with 3 exits, key 5 does
                     // nothing.
@@ -86,7 +86,7 @@ public class AdventureGame : MonoBehaviour
     }
 
     void testSpecial()
-        {
+    {
         // Death and victory states wait for the coroutine rather than moving on at once, so their
         // text stays on screen.
         if (state.isDeathState || state.isVictoryState)
